@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+using BoardName;
+using InventarName;
+
+public class StartGameScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        // Counts toward the interstitial interval each time the scene starts.
+        GameObject.Find("AD_MANAGER").GetComponent<AdvertiseManager>().ShowInterstitial();
+    }
+}
