@@ -1,5 +1,4 @@
 using UnityEngine;
-using InventarName;
 
 /// <summary>
 /// Grants rewards through rewarded ads; the reward is given only inside the callbacks.

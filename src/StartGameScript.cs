@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BoardName;
-using InventarName;
 
 public class StartGameScript : MonoBehaviour {
 

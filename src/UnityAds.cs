@@ -45,10 +45,13 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener{
     }
 
     /// <summary>
-    /// Runs for any placement, including interstitials, so a finished interstitial calls the last
-    /// rewarded callback; a null callback throws.
+    /// Runs for any placement, but only the rewarded one calls the callbacks; a null callback
+    /// throws.
     /// </summary>
     public void OnUnityAdsDidFinish(string surfacingId, ShowResult showResult) {
+        if (surfacingId != mySurfacingId) {
+            return;
+        }
         // Define conditional logic for each ad completion status:
         if (showResult == ShowResult.Finished) {
             // Reward the user for watching the ad to completion.
