@@ -49,9 +49,8 @@ public class AdMobAds : MonoBehaviour {
 
     public void RequestGoogleInterstitial() {
         Debug.Log("*** ADMOB: RequestGoogleInterstitial");
-        // Test mode always uses the Android test unit, even on iOS.
         if (GetComponent<AdvertiseManager>().GetTestMode()) {
-            interstitial = new InterstitialAd(and_interstitial_test);
+            interstitial = new InterstitialAd(Application.platform == RuntimePlatform.IPhonePlayer ? ios_interstitial_test : and_interstitial_test);
         } else {
             interstitial = new InterstitialAd(AdMobIDs.GetInterstitialID());
         }
@@ -79,9 +78,11 @@ public class AdMobAds : MonoBehaviour {
     void InterstitialClosed(object sender, EventArgs args) {
         Debug.Log("*** ADMOB: Interstitial AdClosed");
         // Each interstitial can be shown only once, so it is destroyed on close and a fresh one is
-        // loaded straight away.
-        interstitial.Destroy();
-        RequestGoogleInterstitial();
+        // loaded in the next Update() loop, on the main thread.
+        MobileAdsEventExecutor.ExecuteInUpdate(() => {
+            interstitial.Destroy();
+            RequestGoogleInterstitial();
+        });
     }
 
     public void ShowGoogleInterstitial() {
@@ -102,7 +103,7 @@ public class AdMobAds : MonoBehaviour {
         Debug.Log("RequestGoogleBanner");
 
         if (GetComponent<AdvertiseManager>().GetTestMode()) {
-            banner = new BannerView(and_banner_test, AdSize.Banner, AdPosition.Bottom);
+            banner = new BannerView(Application.platform == RuntimePlatform.IPhonePlayer ? ios_banner_test : and_banner_test, AdSize.Banner, AdPosition.Bottom);
         } else {
             banner = new BannerView(AdMobIDs.GetBannerID(), AdSize.Banner, AdPosition.Bottom);
         }
@@ -146,7 +147,7 @@ public class AdMobAds : MonoBehaviour {
     private void RequestRewardedVideo() {
         Debug.Log("*** Admob: RequestRewardedVideo()");
         if (GetComponent<AdvertiseManager>().GetTestMode()) {
-            rewardedAd = new RewardedAd(and_rewarded_test);
+            rewardedAd = new RewardedAd(Application.platform == RuntimePlatform.IPhonePlayer ? ios_rewarded_test : and_rewarded_test);
         } else {
             rewardedAd = new RewardedAd(AdMobIDs.GetRewardedID());
         }
@@ -172,13 +173,18 @@ public class AdMobAds : MonoBehaviour {
         string type = args.Type;
         double amount = args.Amount;
         Debug.Log("*** Admob: HandleUserEarnedReward event received");
-        // Throws if ShowRewardedAd was never called, because the callback is then null.
-        callBackRewardedOK();
+        // Runs the game's callback on the main thread; it throws there if ShowRewardedAd was never
+        // called, because the callback is then null.
+        MobileAdsEventExecutor.ExecuteInUpdate(() => {
+            callBackRewardedOK();
+        });
     }
 
     void RewardedAdClosed(object sender, EventArgs args) {
-        // Reloads after every close, whether or not the reward was earned.
-        RequestRewardedVideo();
+        // Reloads after every close, whether or not the reward was earned, on the main thread.
+        MobileAdsEventExecutor.ExecuteInUpdate(() => {
+            RequestRewardedVideo();
+        });
     }
 
     public bool HasRewardedLoaded() {

@@ -17,8 +17,7 @@ public class UnityAds : MonoBehaviour, IUnityAdsListener{
     public void Init() {
         Debug.Log("Init UnityAds");
         Advertisement.AddListener(this);
-        // Initializes with the iOS game ID on every platform.
-        Advertisement.Initialize(gameIdIOS, GetComponent<AdvertiseManager>().GetTestMode());
+        Advertisement.Initialize(Application.platform == RuntimePlatform.Android ? gameIdAndroid : gameIdIOS, GetComponent<AdvertiseManager>().GetTestMode());
     }
 
     public void ShowInterstitialAd() {

@@ -1,7 +1,10 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api, GoogleMobileAds.Common): no network.
 // An ad with a unit id loads at once, one with an empty id fails to load; a shown ad is watched to
-// the end. Each show and hide prints one line, so a run shows what a player would see.
+// the end, and its events come on the SDK's own thread, not on Unity's main thread. Each show and
+// hide prints one line, so a run shows what a player would see.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 
 namespace GoogleMobileAds.Api {
 
@@ -70,6 +73,15 @@ namespace GoogleMobileAds.Api {
             loaded = false;
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>Raises an event on the SDK's own thread; what a handler throws there is printed and lost.</summary>
+        protected static void OnSdkThread(Action raise) {
+            Thread thread = new Thread(() => {
+                try { raise(); } catch (Exception e) { Console.WriteLine("Exception on the ad SDK's thread: " + e.Message); }
+            });
+            thread.Start();
+            thread.Join();
+        }
     }
 
     public class InterstitialAd : Ad {
@@ -77,7 +89,7 @@ namespace GoogleMobileAds.Api {
 
         public void Show() {
             Console.WriteLine("[AdMob] interstitial " + unitId + " shown");
-            Close();
+            OnSdkThread(Close);
         }
     }
 
@@ -88,8 +100,8 @@ namespace GoogleMobileAds.Api {
 
         public void Show() {
             Console.WriteLine("[AdMob] rewarded " + unitId + " shown");
-            OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
-            Close();
+            OnSdkThread(() => OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 }));
+            OnSdkThread(Close);
         }
     }
 
@@ -118,9 +130,19 @@ namespace GoogleMobileAds.Api {
 
 namespace GoogleMobileAds.Common {
     public static class MobileAdsEventExecutor {
-        /// <summary>Everything here runs on the main thread already, so the action runs at once.</summary>
+        static readonly ConcurrentQueue<Action> queued = new ConcurrentQueue<Action>();
+
+        /// <summary>Queues the action; the player loop runs it on the main thread after the frame's Updates.</summary>
         public static void ExecuteInUpdate(Action action) {
-            action();
+            queued.Enqueue(action);
+        }
+
+        internal static void Update() {
+            while (queued.TryDequeue(out Action action)) { action(); }
+        }
+
+        internal static void Reset() {
+            queued.Clear();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace UnityEngine.Advertisements {
         }
 
         public static void Initialize(string gameId, bool testMode) {
+            Console.WriteLine("[Unity Ads] initialised for game " + gameId);
             initialized = true;
         }
 

@@ -70,7 +70,10 @@ public class GameTests {
     public void InterstitialIntervalOfZeroShowsEveryCall() {
         Example.Load("Menu");
         AdvertiseManager.instance.intervalInterstitial = 0;
-        for (int i = 0; i < 3; i++) { AdvertiseManager.instance.ShowInterstitial(); }
+        for (int i = 0; i < 3; i++) {
+            AdvertiseManager.instance.ShowInterstitial();
+            Player.Frame();
+        }
         Assert.Equal(3, Count("[AdMob] interstitial"));
     }
 
@@ -121,7 +124,9 @@ public class GameTests {
         int ok = 0, failed = 0;
         unityAds.ShowRewardAd(() => ok++, () => failed++);
         Assert.Equal(1, Count("Rewarded video is not ready"));
+        Application.platform = RuntimePlatform.Android;
         unityAds.Init();
+        Assert.Contains("initialised for game UNITY_ADS_GAME_ID_ANDROID", output.ToString());
         unityAds.ShowRewardAd(() => ok++, () => failed++);
         unityAds.ShowInterstitialAd();
         unityAds.OnUnityAdsDidFinish("rewardedVideo", ShowResult.Skipped);
@@ -164,9 +169,10 @@ public class GameTests {
         Example.Load("Menu");
         Example.Load("Game");
         GameObject shop = GameObject.Find("Shop");
-        shop.SendMessage("OnClickBuyGems");
-        shop.SendMessage("OnClickBuyGems");
-        shop.SendMessage("OnClickBuyLifes");
+        foreach (string buy in new[] { "OnClickBuyGems", "OnClickBuyGems", "OnClickBuyLifes" }) {
+            shop.SendMessage(buy);
+            Player.Frame();
+        }
         InitScript init = GameObject.Find("Main Camera").GetComponent<InitScript>();
         Assert.Equal((40, 5), (init.gems, init.lives));
         Assert.Null(GameObject.Find("GemsShop"));
