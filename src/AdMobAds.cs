@@ -170,8 +170,6 @@ public class AdMobAds : MonoBehaviour {
     }
 
     void HandleUserEarnedReward(object sender, Reward args) {
-        string type = args.Type;
-        double amount = args.Amount;
         Debug.Log("*** Admob: HandleUserEarnedReward event received");
         // Runs the game's callback on the main thread; it throws there if ShowRewardedAd was never
         // called, because the callback is then null.

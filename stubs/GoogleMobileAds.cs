@@ -28,10 +28,7 @@ namespace GoogleMobileAds.Api {
         public string Message;
     }
 
-    public class Reward : EventArgs {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class AdSize {
         public static readonly AdSize Banner = new AdSize { Height = 50 };
@@ -100,7 +97,7 @@ namespace GoogleMobileAds.Api {
 
         public void Show() {
             Console.WriteLine("[AdMob] rewarded " + unitId + " shown");
-            OnSdkThread(() => OnUserEarnedReward?.Invoke(this, new Reward { Type = "reward", Amount = 1 }));
+            OnSdkThread(() => OnUserEarnedReward?.Invoke(this, new Reward()));
             OnSdkThread(Close);
         }
     }
