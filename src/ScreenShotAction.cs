@@ -50,7 +50,7 @@ public class ScreenShotAction : MonoBehaviour {
                     i++;
                 }
             }
-            catch(System.Exception e)
+            catch(System.Exception)
             {
                     ok = true;
             }
