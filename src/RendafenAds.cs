@@ -21,8 +21,8 @@ public class RendafenAds : MonoBehaviour {
 
     void Awake(){
         Canvas.SetActive(false);
-        // Only this component is kept across scenes, not its game object, so the canvas survives
-        // only if it sits somewhere else that is also kept.
+        // Given a component, DontDestroyOnLoad keeps its whole game object, with the canvas under
+        // it, across scene loads.
         DontDestroyOnLoad(this);
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
